@@ -1,0 +1,167 @@
+using Newtonsoft.Json;
+
+namespace PrilaTix.Data
+{
+    /// <summary>
+    /// 支付返回报文
+    /// </summary>
+    public class R_MICROPAY : BaseResponse
+    {
+        #region 属性
+        /// <summary>
+        /// 商户订单号
+        /// 商户系统唯一订单号，支持英文、数字、-_*
+        /// 最大长度64位
+        /// </summary>
+        private string out_trade_no;
+
+        /// <summary>
+        /// 平台订单号 
+        /// 交易平台产生的订单号，以S开头的纯数字订单号
+        /// </summary>
+        private string trade_no;
+
+        /// <summary>
+        /// 三方账单号
+        /// 支付宝、微信等交易成功后返回的交易单号。
+        /// </summary>
+        private string channel_trade_no;
+
+        /// <summary>
+        /// 交易类型
+        /// 以下为描述
+        /// alipaymicro：支付宝主扫（反扫）
+        /// wxpaymicro：微信主扫（反扫）
+        /// iswipe：刷卡（反扫）
+        /// </summary>
+        private string trade_type;
+
+        /// <summary>
+        /// 订单状态
+        /// 0失败
+        /// 1成功 
+        /// 2等待支付
+        /// 3 未知，需要调用查询接口
+        /// </summary>
+        private int trade_status;
+
+        /// <summary>
+        /// 受理状态
+        /// 0失败
+        /// 1成功
+        /// 受理成功不代表交易成功
+        /// </summary>
+        private string accept_status;
+
+        /// <summary>
+        /// 交易结束时间  
+        /// 格式：yyyy-MM-dd HH:mm:ss
+        /// 2017-08-18 13:52:28
+        /// </summary>
+        private string trade_end_time;
+
+        /// <summary>
+        /// 商户订单号
+        /// 商户系统唯一订单号，同事件多个笔数不能重复
+        /// 最大长度64为
+        /// </summary>
+        public string Out_trade_no
+        {
+            get
+            {
+                return out_trade_no;
+            }
+
+            set
+            {
+                out_trade_no = value;
+            }
+        }
+
+        public string Trade_no
+        {
+            get
+            {
+                return trade_no;
+            }
+
+            set
+            {
+                trade_no = value;
+            }
+        }
+
+        public string Channel_trade_no
+        {
+            get
+            {
+                return channel_trade_no;
+            }
+
+            set
+            {
+                channel_trade_no = value;
+            }
+        }
+
+        public string Trade_type
+        {
+            get
+            {
+                return trade_type;
+            }
+
+            set
+            {
+                trade_type = value;
+            }
+        }
+
+        public int Trade_status
+        {
+            get
+            {
+                return trade_status;
+            }
+
+            set
+            {
+                trade_status = value;
+            }
+        }
+
+        public string Accept_status
+        {
+            get
+            {
+                return accept_status;
+            }
+
+            set
+            {
+                accept_status = value;
+            }
+        }
+
+        public string Trade_end_time
+        {
+            get
+            {
+                return trade_end_time;
+            }
+
+            set
+            {
+                trade_end_time = value;
+            }
+        }
+        #endregion
+
+        #region 构造
+        public R_MICROPAY()
+        {
+
+        }
+        #endregion
+    }
+}
