@@ -16,10 +16,6 @@ namespace PrilaTix.InnerData
         public const string TRADETYPE_CANCEL = "CANCEL";
 
 
-        /// <summary>
-        /// CT_YLEWM, used for provider channel "3", has no case here, so it maps to the empty
-        /// string.
-        /// </summary>
         public static string GetChannelType(ChannelType channelType)
         {
             switch (channelType)
@@ -30,6 +26,8 @@ namespace PrilaTix.InnerData
                     return "WECHAT";
                 case ChannelType.CT_ZFB:
                     return "ALIPAY";
+                case ChannelType.CT_YLEWM:
+                    return "YLEWM";
                 case ChannelType.CT_OTHERS:
                     return "OTHER";
                 default:
