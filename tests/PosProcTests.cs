@@ -11,11 +11,6 @@ using Xunit;
 // scripts/run.sh starts (interface 1 of store 1 in stubs/sample.sql).
 public class PosProcTests
 {
-    static bool General(object req, out object resObj, out MsgInfo msg)
-    {
-        return PosProc.General(req, out resObj, out msg);
-    }
-
     static string NewSktno()
     {
         return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
@@ -26,7 +21,7 @@ public class PosProcTests
     {
         object resObj;
         MsgInfo msg;
-        Assert.True(General(new
+        Assert.True(PosProc.General(new
         {
             TradeType = tradeType, StoreId = "1", InterfaceId = interfaceId, Sktno = sktno, Jlbh = jlbh,
             OutTradeNo = outTradeNo, BuyerCode = buyerCode, TotalFee = fee, RefundNo = refundNo,
@@ -43,7 +38,7 @@ public class PosProcTests
     static List<R_Innner_Resp> Lookup(string tradeType, string sktno, string jlbh, out MsgInfo msg)
     {
         object resObj;
-        General(new { TradeType = tradeType, StoreId = "1", InterfaceId = "1", Sktno = sktno, Jlbh = jlbh }, out resObj, out msg);
+        PosProc.General(new { TradeType = tradeType, StoreId = "1", InterfaceId = "1", Sktno = sktno, Jlbh = jlbh }, out resObj, out msg);
         return (List<R_Innner_Resp>)resObj;
     }
 
@@ -59,9 +54,9 @@ public class PosProcTests
     {
         object resObj;
         MsgInfo msg;
-        Assert.False(General(new { TradeType = "", StoreId = "1", InterfaceId = "1" }, out resObj, out msg));
+        Assert.False(PosProc.General(new { TradeType = "", StoreId = "1", InterfaceId = "1" }, out resObj, out msg));
         Assert.Equal("E2001", msg.Code);
-        Assert.False(General(new { TradeType = "CANCEL", StoreId = "1", InterfaceId = "1" }, out resObj, out msg));
+        Assert.False(PosProc.General(new { TradeType = "CANCEL", StoreId = "1", InterfaceId = "1" }, out resObj, out msg));
         Assert.Equal("E2001", msg.Code);
         Assert.Equal("不支持此交易类型", msg.Msg);
     }
@@ -71,7 +66,7 @@ public class PosProcTests
     {
         object resObj;
         MsgInfo msg;
-        Assert.False(General(new { TradeType = "SALE", StoreId = "999", InterfaceId = "1", Sktno = "001", BuyerCode = "13", TotalFee = "1" }, out resObj, out msg));
+        Assert.False(PosProc.General(new { TradeType = "SALE", StoreId = "999", InterfaceId = "1", Sktno = "001", BuyerCode = "13", TotalFee = "1" }, out resObj, out msg));
         Assert.Equal("E2002", msg.Code);
         Assert.Equal("此接口参数未定义", msg.Msg);
     }
@@ -172,7 +167,7 @@ public class PosProcTests
         AddInterface(3, "test_app", "http://127.0.0.1:1/");
         object resObj;
         MsgInfo msg;
-        Assert.False(General(new { TradeType = "REFUNDQUERY", StoreId = "1", InterfaceId = "3", Sktno = "001", RefundNo = "R1" }, out resObj, out msg));
+        Assert.False(PosProc.General(new { TradeType = "REFUNDQUERY", StoreId = "1", InterfaceId = "3", Sktno = "001", RefundNo = "R1" }, out resObj, out msg));
         Assert.Equal("E2002", msg.Code);
         Assert.StartsWith("调用失败:", msg.Msg);
     }

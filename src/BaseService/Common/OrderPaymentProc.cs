@@ -34,9 +34,9 @@ namespace BaseService.Common
                         GUID = req.Guid,
                         TRANSACTIONID = res.transactionId,
                         OUTTRADENO = res.outTradeNo,
-                        PAY_AMOUNT = Math.Round(res.actTotalFee / 100m, 2),
-                        PAY_YHJE = Math.Round(res.couponFee / 100m, 2),
-                        PAY_YHJE_SHOP = Math.Round(res.couponFee_Shop / 100m, 2),
+                        PAY_AMOUNT = res.actTotalFee / 100m,
+                        PAY_YHJE = res.couponFee / 100m,
+                        PAY_YHJE_SHOP = res.couponFee_Shop / 100m,
                         PAY_TIME = DateTime.Now.ToString("yyyyMMddHHmmss"),
                         STATUS = ((int)OR_STATUS.ORS_PAY).ToString()
                     });
