@@ -1,10 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using BaseService.Common;
 using CommonService.PubData;
 using CommonService.Utils.Db;
 using PrilaTix.InnerData;
 using PrilaTix.Proc;
+using Org.BouncyCastle.Asn1.GM;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities.Encoders;
 using Xunit;
 
 // Runs through PosProc.General against the database and the provider stand-in that
@@ -13,7 +22,9 @@ public class PosProcTests
 {
     static string NewSktno()
     {
-        return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        string sktno = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        DbHelper.Execute("insert into SKT (SKTNO,ABC_TERMINAL) values (:SKTNO,'10000009')", new { SKTNO = sktno });
+        return sktno;
     }
 
     static R_Innner_Resp Trade(string tradeType, string sktno, string jlbh, string outTradeNo, string buyerCode, string fee,
@@ -47,6 +58,35 @@ public class PosProcTests
         DbHelper.Execute("insert into POS_INTERFACE (FDBH,ID,NAME,APPKEY,URL,VAL1,VAL3,VAL5,VAL6) "
                        + "select FDBH,:ID,NAME,:APPKEY,:URL,VAL1,VAL3,VAL5,VAL6 from POS_INTERFACE where FDBH=1 and ID=1 on conflict do nothing",
                          new { ID = id, APPKEY = appkey, URL = url });
+    }
+
+    static string pendingUrl;
+
+    // A provider on 127.0.0.1:18381 that answers every request "01" (in progress) with no channel,
+    // encrypted for the merchant key of interface 1.
+    static string PendingProvider()
+    {
+        if (pendingUrl != null)
+            return pendingUrl;
+        var curve = GMNamedCurves.GetByName("sm2p256v1");
+        string val3 = DbUtils.GetString(DbHelper.SelectAll("select VAL3 from POS_INTERFACE where FDBH=1 and ID=1", new { }).Rows[0][0]);
+        SM2Engine engine = new SM2Engine(SM2Engine.Mode.C1C3C2);
+        engine.Init(true, new ParametersWithRandom(new ECPublicKeyParameters(curve.G.Multiply(new BigInteger(val3, 16)), new ECDomainParameters(curve)), new SecureRandom()));
+        byte[] data = Encoding.UTF8.GetBytes("{\"return_code\":\"01\",\"return_msg\":\"支付中\"}");
+        byte[] reply = Encoding.UTF8.GetBytes("{\"result_code\":\"00\",\"response_biz_content\":\"" + Hex.ToHexString(engine.ProcessBlock(data, 0, data.Length)) + "\"}");
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add("http://127.0.0.1:18381/");
+        listener.Start();
+        Task.Run(() =>
+        {
+            while (true)
+            {
+                HttpListenerContext ctx = listener.GetContext();
+                ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+                ctx.Response.Close();
+            }
+        });
+        return pendingUrl = "http://127.0.0.1:18381/";
     }
 
     [Fact]
@@ -159,6 +199,18 @@ public class PosProcTests
         R_Innner_Resp res = Trade("SALE", "001", "1", "X1", "134567890123456789", "100", null, "2");
         Assert.Equal("0", res.Status);
         Assert.Equal("10", res.ReturnCode);
+    }
+
+    [Theory]
+    [InlineData("SALE", "2")]
+    [InlineData("REFUND", "9")]
+    public void InProgressReplyWithoutChannel_IsAnswered(string tradeType, string status)
+    {
+        AddInterface(4, "test_app", PendingProvider());
+        R_Innner_Resp res = Trade(tradeType, "001", "1", "X1", "134567890123456789", "100", "P1", "4");
+        Assert.Equal(status, res.Status);
+        Assert.Equal("01", res.ReturnCode);
+        Assert.Null(res.ChannelType);
     }
 
     [Fact]

@@ -37,6 +37,11 @@ namespace PrilaTix.Bussiness
             // 获取终端号
             string terminalNo =string.Empty;
             result = PosDBProc.GetTerminalNo(req.sktno, out terminalNo, out errMsg);
+            if (!result)
+            {
+                msg = ErrorMsg.E2002(errMsg);
+                return false;
+            }
 
             req.mer_id = param.Val1;
             req.term_id = terminalNo;
@@ -119,6 +124,11 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
             // 获取终端号
             string terminalNo = string.Empty;
             result = PosDBProc.GetTerminalNo(req.sktno, out terminalNo, out errMsg);
+            if (!result)
+            {
+                msg = ErrorMsg.E2002(errMsg);
+                return false;
+            }
 
             req.mer_id = param.Val1;
             req.term_id = terminalNo;
@@ -202,6 +212,11 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
             // 获取终端号
             string terminalNo = string.Empty;
             result = PosDBProc.GetTerminalNo(req.sktno, out terminalNo, out errMsg);
+            if (!result)
+            {
+                msg = ErrorMsg.E2002(errMsg);
+                return false;
+            }
 
             req.mer_id = param.Val1;
             req.term_id = terminalNo;
@@ -285,6 +300,11 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
             // 获取终端号
             string terminalNo = string.Empty;
             result = PosDBProc.GetTerminalNo(req.sktno, out terminalNo, out errMsg);
+            if (!result)
+            {
+                msg = ErrorMsg.E2002(errMsg);
+                return false;
+            }
 
             req.mer_id = param.Val1;
             req.term_id = terminalNo;

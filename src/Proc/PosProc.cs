@@ -356,7 +356,7 @@ namespace PrilaTix.Proc
 
                     // For channel "3", the actual amount reported is the requested refund amount,
                     // not real_reject_amt.
-                    if(_Innner_Resp.ChannelType.Equals("3"))
+                    if("3".Equals(_Innner_Resp.ChannelType))
                         _Innner_Resp.ActTotalFee = r.reject_amt;
                 }
                 else if(tradetype.Equals(CommonData.TRADETYPE_REFUNDQUERY))
@@ -385,17 +385,17 @@ namespace PrilaTix.Proc
                     _Innner_Resp.CouponFee_Shop =r.reject_tp_disc_amt;
                     _Innner_Resp.TotalFee = r.reject_amt;
 
-                    if(_Innner_Resp.ChannelType.Equals("3"))
+                    if("3".Equals(_Innner_Resp.ChannelType))
                         _Innner_Resp.ActTotalFee = r.reject_amt;
                 }
                 // Turns the provider's channel code into the internal name. This must run before
-                // the save below, which stores the mapped ChannelType. Codes other than "1" to "3"
-                // are kept as they are, and a null ChannelType throws here.
-                if(_Innner_Resp.ChannelType.Equals("1"))
+                // the save below, which stores the mapped ChannelType. Codes other than "1" to "3",
+                // and a missing one, are kept as they are.
+                if("1".Equals(_Innner_Resp.ChannelType))
                     _Innner_Resp.ChannelType = CommonData.GetChannelType(ChannelType.CT_WX);
-                else if(_Innner_Resp.ChannelType.Equals("2"))
+                else if("2".Equals(_Innner_Resp.ChannelType))
                     _Innner_Resp.ChannelType = CommonData.GetChannelType(ChannelType.CT_ZFB);
-                else if(_Innner_Resp.ChannelType.Equals("3"))
+                else if("3".Equals(_Innner_Resp.ChannelType))
                     _Innner_Resp.ChannelType = CommonData.GetChannelType(ChannelType.CT_YLEWM);
 
                 // Only ORS_PAY results are saved. A failure or exception while saving is logged
