@@ -76,7 +76,7 @@ namespace PrilaTix.Bussiness
                 if (resBase.result_code.Equals("00"))
                 {
                      // 解密业务返回报文
-                     string resBizContent = MySignature.RSADecrypt(sm2PrivateKey, resBase.response_biz_content);   
+                     string resBizContent = MySignature.SM2Decrypt(sm2PrivateKey, resBase.response_biz_content);   
 // 返回业务报文                     
 LogHelper.InfoInterface("解密交易报文返回", resBizContent);
 
@@ -164,7 +164,7 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                 {
                     // 解密业务返回报文
                     // 返回业务报文                     
-                    string resBizContent = MySignature.RSADecrypt(sm2PrivateKey, resBase.response_biz_content);
+                    string resBizContent = MySignature.SM2Decrypt(sm2PrivateKey, resBase.response_biz_content);
 LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                     res = JsonHelper.FromJson<R_QUERY_BRILEDOR>(resBizContent);
                     res.merchantName = param.Val5;
@@ -252,7 +252,7 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                 {
                     // 解密业务返回报文
                     // 返回业务报文                     
-                    string resBizContent = MySignature.RSADecrypt(sm2PrivateKey, resBase.response_biz_content);
+                    string resBizContent = MySignature.SM2Decrypt(sm2PrivateKey, resBase.response_biz_content);
 LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                     res = JsonHelper.FromJson<R_REFUND_BRILEDOR>(resBizContent);
                     res.merchantName = param.Val5;
@@ -340,7 +340,7 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                 {
                     // 解密业务返回报文
                     // 返回业务报文                     
-                    string resBizContent = MySignature.RSADecrypt(sm2PrivateKey, resBase.response_biz_content);
+                    string resBizContent = MySignature.SM2Decrypt(sm2PrivateKey, resBase.response_biz_content);
 LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                     res = JsonHelper.FromJson<R_REFUNDQUERY_BRILEDOR>(resBizContent);
                     res.merchantName = param.Val5;

@@ -50,7 +50,7 @@ namespace PrilaTix.Utils
         /// <summary>
         /// SM2 decryption (C1C3C2) of a hex ciphertext with the merchant's private key.
         /// </summary>
-        public static string RSADecrypt(string privateKeyHex, string cipherHex)
+        public static string SM2Decrypt(string privateKeyHex, string cipherHex)
         {
             SM2Engine engine = new SM2Engine(SM2Engine.Mode.C1C3C2);
             engine.Init(false, PrivateKey(privateKeyHex));
