@@ -51,7 +51,6 @@ namespace PrilaTix.Bussiness
             LogHelper.InfoInterface("交易报文加密前", reqJson);
 
             string sm2PrivateKey = param.Val3;
-            string sm2PublicKey = param.Val4;
             string sm4Key = param.Val6;
 
             string signStr = MySignature.Signature(reqJson, sm2PrivateKey, "UTF-8");
@@ -138,7 +137,6 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
             LogHelper.InfoInterface("交易报文加密前", reqJson);
 
             string sm2PrivateKey = param.Val3;
-            string sm2PublicKey = param.Val4;
             string sm4Key = param.Val6;
 
             string signStr = MySignature.Signature(reqJson, sm2PrivateKey, "UTF-8");
@@ -226,7 +224,6 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
             LogHelper.InfoInterface("交易报文加密前", reqJson);
 
             string sm2PrivateKey = param.Val3;
-            string sm2PublicKey = param.Val4;
             string sm4Key = param.Val6;
 
             string signStr = MySignature.Signature(reqJson, sm2PrivateKey, "UTF-8");
@@ -314,7 +311,6 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
             LogHelper.InfoInterface("交易报文加密前", reqJson);
 
             string sm2PrivateKey = param.Val3;
-            string sm2PublicKey = param.Val4;
             string sm4Key = param.Val6;
 
             string signStr = MySignature.Signature(reqJson, sm2PrivateKey, "UTF-8");
