@@ -81,22 +81,17 @@ namespace PrilaTix.Proc
         {
             resObj = null;
             msgInfo = null;
-            P_PAY reqObj = new P_PAY();
-            object reqObjObj = null;
             // The return value of MakeRequest is ignored. The cast below relies on TradeType being
             // SALE, which General has already checked.
-            MakeRequest(innerReqObj,out reqObjObj,out msgInfo);
-            reqObj = (P_PAY) reqObjObj;
+            MakeRequest(innerReqObj,out object reqObjObj,out msgInfo);
+            P_PAY reqObj = (P_PAY) reqObjObj;
 
-            bool b = false;
-            R_PAY r_pay = new R_PAY();
-            b = PosBussiness.Pay(reqObj, out r_pay, out msgInfo);
+            bool b = PosBussiness.Pay(reqObj, out R_PAY r_pay, out msgInfo);
             if(b)
             {
-                R_Innner_Resp _Innner_Resp = new R_Innner_Resp();
                 // MakeResponse overwrites msgInfo, so a message from Pay is not passed back once
                 // the call has succeeded.
-                MakeResponse(innerReqObj, r_pay, out _Innner_Resp, out msgInfo);
+                MakeResponse(innerReqObj, r_pay, out R_Innner_Resp _Innner_Resp, out msgInfo);
                 resObj = _Innner_Resp;
             }
 
@@ -111,18 +106,13 @@ namespace PrilaTix.Proc
         {
             resObj = null;
             msgInfo = null;
-            P_QUERY_BRILEDOR reqObj = new P_QUERY_BRILEDOR();
-            object reqObjObj = null;
-            MakeRequest(innerReqObj,out reqObjObj,out msgInfo);
-            reqObj = (P_QUERY_BRILEDOR) reqObjObj;
+            MakeRequest(innerReqObj,out object reqObjObj,out msgInfo);
+            P_QUERY_BRILEDOR reqObj = (P_QUERY_BRILEDOR) reqObjObj;
 
-            bool b = false;
-            R_QUERY_BRILEDOR r_query = new R_QUERY_BRILEDOR();
-            b = PosBussiness.Query(reqObj, out r_query, out msgInfo);
+            bool b = PosBussiness.Query(reqObj, out R_QUERY_BRILEDOR r_query, out msgInfo);
             if(b)
             {
-                R_Innner_Resp _Innner_Resp = new R_Innner_Resp();
-                MakeResponse(innerReqObj,r_query, out _Innner_Resp, out msgInfo);
+                MakeResponse(innerReqObj,r_query, out R_Innner_Resp _Innner_Resp, out msgInfo);
                 resObj = _Innner_Resp;
             }
 
@@ -137,18 +127,13 @@ namespace PrilaTix.Proc
         {
             resObj = null;
             msgInfo = null;
-            P_REFUND_BRILEDOR reqObj = new P_REFUND_BRILEDOR();
-            object reqObjObj = null;
-            MakeRequest(innerReqObj,out reqObjObj,out msgInfo);
-            reqObj = (P_REFUND_BRILEDOR) reqObjObj;
+            MakeRequest(innerReqObj,out object reqObjObj,out msgInfo);
+            P_REFUND_BRILEDOR reqObj = (P_REFUND_BRILEDOR) reqObjObj;
 
-            bool b = false;
-            R_REFUND_BRILEDOR r_refund = new R_REFUND_BRILEDOR();
-            b = PosBussiness.Refund(reqObj, out r_refund, out msgInfo);
+            bool b = PosBussiness.Refund(reqObj, out R_REFUND_BRILEDOR r_refund, out msgInfo);
             if(b)
             {
-                R_Innner_Resp _Innner_Resp = new R_Innner_Resp();
-                MakeResponse(innerReqObj, r_refund, out _Innner_Resp, out msgInfo);
+                MakeResponse(innerReqObj, r_refund, out R_Innner_Resp _Innner_Resp, out msgInfo);
                 resObj = _Innner_Resp;
             }
 
@@ -163,18 +148,13 @@ namespace PrilaTix.Proc
         {
             resObj = null;
             msgInfo = null;
-            P_REFUNDQUERY_BRILEDOR reqObj = new P_REFUNDQUERY_BRILEDOR();
-            object reqObjObj = null;
-            MakeRequest(innerReqObj,out reqObjObj,out msgInfo);
-            reqObj = (P_REFUNDQUERY_BRILEDOR) reqObjObj;
+            MakeRequest(innerReqObj,out object reqObjObj,out msgInfo);
+            P_REFUNDQUERY_BRILEDOR reqObj = (P_REFUNDQUERY_BRILEDOR) reqObjObj;
             
-            bool b = false;
-            R_REFUNDQUERY_BRILEDOR r_refund = new R_REFUNDQUERY_BRILEDOR();
-            b = PosBussiness.RefundQuery(reqObj, out r_refund, out msgInfo);
+            bool b = PosBussiness.RefundQuery(reqObj, out R_REFUNDQUERY_BRILEDOR r_refund, out msgInfo);
             if(b)
             {
-                R_Innner_Resp _Innner_Resp = new R_Innner_Resp();
-                MakeResponse(innerReqObj, r_refund, out _Innner_Resp, out msgInfo);
+                MakeResponse(innerReqObj, r_refund, out R_Innner_Resp _Innner_Resp, out msgInfo);
                 resObj = _Innner_Resp;
             }
 
@@ -430,8 +410,7 @@ namespace PrilaTix.Proc
         {
             resObj = null;
             msgInfo = null;
-            List<R_Innner_Resp> resList = new List<R_Innner_Resp>();
-            bool b = PosBussiness.Reprint(reqObj.StoreId,reqObj.InterfaceId,reqObj.Sktno,reqObj.Jlbh,out resList,out msgInfo);
+            bool b = PosBussiness.Reprint(reqObj.StoreId,reqObj.InterfaceId,reqObj.Sktno,reqObj.Jlbh,out List<R_Innner_Resp> resList,out msgInfo);
             if(!b)
             {
                 return false;
@@ -450,8 +429,7 @@ namespace PrilaTix.Proc
         {
             resObj = null;
             msgInfo = null;
-            List<R_Innner_Resp> resList = new List<R_Innner_Resp>();
-            bool b = PosBussiness.QueryDetail(reqObj.StoreId,reqObj.InterfaceId,reqObj.Sktno,reqObj.Jlbh,out resList,out msgInfo);
+            bool b = PosBussiness.QueryDetail(reqObj.StoreId,reqObj.InterfaceId,reqObj.Sktno,reqObj.Jlbh,out List<R_Innner_Resp> resList,out msgInfo);
             if(!b)
             {
                 return false;
