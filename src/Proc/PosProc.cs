@@ -172,48 +172,56 @@ namespace PrilaTix.Proc
             msgInfo = null;
             if(reqObj.TradeType.Equals(CommonData.TRADETYPE_SALE))
             {
-                req = new P_PAY();
-                ((P_PAY)req).interfaceId = reqObj.InterfaceId;         
-                ((P_PAY)req).out_trade_no = reqObj.OutTradeNo;
-                ((P_PAY)req).qr_code = reqObj.BuyerCode; 
-                ((P_PAY)req).storeId = reqObj.StoreId;
-                ((P_PAY)req).order_amt = reqObj.TotalFee;
-                ((P_PAY)req).trade_date = reqObj.TradeDate;
-                ((P_PAY)req).trade_time = reqObj.TradeTime;
-                ((P_PAY)req).sktno = reqObj.Sktno;
+                req = new P_PAY()
+                {
+                    interfaceId = reqObj.InterfaceId,
+                    out_trade_no = reqObj.OutTradeNo,
+                    qr_code = reqObj.BuyerCode,
+                    storeId = reqObj.StoreId,
+                    order_amt = reqObj.TotalFee,
+                    trade_date = reqObj.TradeDate,
+                    trade_time = reqObj.TradeTime,
+                    sktno = reqObj.Sktno
+                };
                
             }
             else if(reqObj.TradeType.Equals(CommonData.TRADETYPE_QUERY))
             {
-                req = new P_QUERY_BRILEDOR();
-                ((P_QUERY_BRILEDOR)req).interfaceId = reqObj.InterfaceId;
-                ((P_QUERY_BRILEDOR)req).out_trade_no = reqObj.OutTradeNo;
-                ((P_QUERY_BRILEDOR)req).trade_date = reqObj.TradeDate;
-                ((P_QUERY_BRILEDOR)req).trade_time = reqObj.TradeTime;
-                ((P_QUERY_BRILEDOR)req).storeId = reqObj.StoreId;
-                ((P_QUERY_BRILEDOR)req).sktno = reqObj.Sktno;
+                req = new P_QUERY_BRILEDOR()
+                {
+                    interfaceId = reqObj.InterfaceId,
+                    out_trade_no = reqObj.OutTradeNo,
+                    trade_date = reqObj.TradeDate,
+                    trade_time = reqObj.TradeTime,
+                    storeId = reqObj.StoreId,
+                    sktno = reqObj.Sktno
+                };
                
             }
             else if(reqObj.TradeType.Equals(CommonData.TRADETYPE_REFUND))
             {
                 // For a refund, OutTradeNo is sent as reject_no, RefundNo as order_id, and
                 // TotalFee as the refund amount.
-                req = new P_REFUND_BRILEDOR();
-                ((P_REFUND_BRILEDOR)req).interfaceId = reqObj.InterfaceId;
-                ((P_REFUND_BRILEDOR)req).storeId = reqObj.StoreId;
-                ((P_REFUND_BRILEDOR)req).reject_no = reqObj.OutTradeNo;
-                ((P_REFUND_BRILEDOR)req).reject_amt = reqObj.TotalFee;
-                ((P_REFUND_BRILEDOR)req).order_id = reqObj.RefundNo;
-                ((P_REFUND_BRILEDOR)req).sktno = reqObj.Sktno;
+                req = new P_REFUND_BRILEDOR()
+                {
+                    interfaceId = reqObj.InterfaceId,
+                    storeId = reqObj.StoreId,
+                    reject_no = reqObj.OutTradeNo,
+                    reject_amt = reqObj.TotalFee,
+                    order_id = reqObj.RefundNo,
+                    sktno = reqObj.Sktno
+                };
              
             }
             else if(reqObj.TradeType.Equals(CommonData.TRADETYPE_REFUNDQUERY))
             {
-                req = new P_REFUNDQUERY_BRILEDOR();
-                ((P_REFUNDQUERY_BRILEDOR)req).interfaceId = reqObj.InterfaceId;
-                ((P_REFUNDQUERY_BRILEDOR)req).reject_no = reqObj.RefundNo;
-               ((P_REFUNDQUERY_BRILEDOR)req).storeId = reqObj.StoreId;
-                ((P_REFUNDQUERY_BRILEDOR)req).sktno = reqObj.Sktno;
+                req = new P_REFUNDQUERY_BRILEDOR()
+                {
+                    interfaceId = reqObj.InterfaceId,
+                    reject_no = reqObj.RefundNo,
+                    storeId = reqObj.StoreId,
+                    sktno = reqObj.Sktno
+                };
              
             }
             return true;
