@@ -28,9 +28,8 @@ namespace PrilaTix.DBProc
             StringBuilder sql = new StringBuilder();
             try
             {    
-                object sqlParams = new object();
                 sql.Append("select ID,NAME,APPKEY,APPSECRET,URL,VAL1,VAL2,VAL3,VAL4,VAL5,VAL6 from POS_INTERFACE WHERE FDBH =:FDBH AND ID= :ID ");
-                sqlParams = new
+                object sqlParams = new
                 {
                     FDBH = int_fdbh,
                     ID = int_id
@@ -78,9 +77,8 @@ namespace PrilaTix.DBProc
              StringBuilder sql = new StringBuilder();
              try
              {    
-                 object sqlParams = new object();
                  sql.Append("select ABC_TERMINAL from SKT WHERE SKTNO =:SKTNO  ");
-                 sqlParams = new
+                 object sqlParams = new
                  {
                      SKTNO = sktno
                  };

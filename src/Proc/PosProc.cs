@@ -242,12 +242,12 @@ namespace PrilaTix.Proc
             if(!_InnerBase.return_code.Equals("00") && !_InnerBase.return_code.Equals("01"))
             {
                 _Innner_Resp.Status = ((int)OR_STATUS.ORS_FAIL).ToString();
-                _Innner_Resp.ReturnCode = _InnerBase.return_code.ToString();
+                _Innner_Resp.ReturnCode = _InnerBase.return_code;
                 _Innner_Resp.ReturnMsg = _InnerBase.return_msg;
             }
             else
             {
-                _Innner_Resp.ReturnCode = _InnerBase.return_code.ToString();
+                _Innner_Resp.ReturnCode = _InnerBase.return_code;
                 _Innner_Resp.ReturnMsg = _InnerBase.return_msg;
                 _Innner_Resp.MerchantName = _InnerBase.merchantName;
                 string tradetype = _Innner_Request.TradeType;
