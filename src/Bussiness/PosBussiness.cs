@@ -381,7 +381,7 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                 return false;
             }
 
-            result = PosDBProc.GetPaymentDetail(1, "", sktno, jlbh, 1, out resList, out msg);
+            result = PosDBProc.GetPaymentDetail(1, "", sktno, jlbh, (int)OR_STATUS.ORS_PAY, out resList, out msg);
 
             if (!result)
             {
@@ -420,7 +420,7 @@ LogHelper.InfoInterface("解密交易报文返回", resBizContent);
                 return false;
             }
 
-            result = PosDBProc.GetPaymentDetail(2, "", sktno, jlbh, 1, out resList, out msg);
+            result = PosDBProc.GetPaymentDetail(2, "", sktno, jlbh, (int)OR_STATUS.ORS_PAY, out resList, out msg);
 
             if (!result)
             {
